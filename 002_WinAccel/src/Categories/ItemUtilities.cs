@@ -225,7 +225,7 @@ namespace WinAccel.Categories
         {
             // Elements outside the category schema namespace are ignored even when the local name
             // matches.
-            return reader.LocalName == name && Constants.XSD_CATEGORY_NAMESPACE == reader.NamespaceURI;
+            return reader.LocalName == name && ItemConstants.CATEGORY_NS_URI == reader.NamespaceURI;
         }
     }
 }

@@ -143,13 +143,13 @@ namespace WinAccel.Utilities
 			finally
 			{
 				// The COM objects are released in the finally block, so they are released on both
-				// success and failure.
-				if (shortcut != null)
+				// success and failure. Objects of a library that is not COM have nothing to release.
+				if (shortcut != null && Marshal.IsComObject(shortcut))
 				{
 					Marshal.ReleaseComObject(shortcut);
 				}
 
-				if (shell != null)
+				if (shell != null && Marshal.IsComObject(shell))
 				{
 					Marshal.ReleaseComObject(shell);
 				}

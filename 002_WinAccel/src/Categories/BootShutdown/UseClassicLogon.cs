@@ -23,7 +23,7 @@ namespace WinAccel.Categories.BootShutdown
         const int DISPLAY_NAME = 0;
         const string DONT_DISPLAY_LAST_USER_NAME = "DontDisplayLastUserName";
 
-        static System.Resources.ResourceManager resourceMan;
+        static global::System.Resources.ResourceManager resourceMan;
         static CultureInfo resourceCulture;
 
         public bool Enabled { get { return OSFlag.WinXP || OSFlag.WinVista || OSFlag.Win2008 || OSFlag.Win7 || OSFlag.Win2008R2; } }
@@ -108,13 +108,13 @@ namespace WinAccel.Categories.BootShutdown
         #region Resources
 
         [EditorBrowsable(EditorBrowsableState.Advanced)]
-        internal static System.Resources.ResourceManager ResourceManager
+        internal static global::System.Resources.ResourceManager ResourceManager
         {
             get
             {
                 if (ReferenceEquals(resourceMan, null))
                 {
-                    resourceMan = new System.Resources.ResourceManager("WinAccel.Categories.BootShutdown.UseClassicLogon", typeof(UseClassicLogon).Assembly);
+                    resourceMan = new global::System.Resources.ResourceManager("WinAccel.Categories.BootShutdown.UseClassicLogon", typeof(UseClassicLogon).Assembly);
                 }
                 return resourceMan;
             }

@@ -1,6 +1,6 @@
 namespace WinAccel.Categories.Desktop {
     using Microsoft.Win32;
-    using System;
+    using global::System;
     using WinAccel.Utilities;
 
 
