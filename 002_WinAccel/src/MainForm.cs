@@ -408,6 +408,7 @@ namespace WinAccel
 			if (!Settings.Default.IsUpgraded)
 			{
 				Settings.Default.Upgrade();
+				Settings.Default.IsUpgraded = true;
 			}
 			
 			//
@@ -474,6 +475,7 @@ namespace WinAccel
 			Settings.Default.MainForm_DesktopLocation = this.DesktopLocation;
 			Settings.Default.CategoryPanel_ScrollVisible = categoryPanel.VerticalScroll.Visible;
 			Settings.Default.SettingPanel_SplitterDistance = settingPanel.SplitterDistance;
+			Settings.Default.IsFirstBoot = false;
 			
 			Settings.Default.Save();
 		}
