@@ -1,7 +1,8 @@
 // Stand-in for the host of WinAccel, Windows XP (Win32NT 5.1.2600) with Internet Explorer 7.
 // It runs WinAccel.exe's own Main in a new application domain, where WinAccel's OS detection
-// reads Windows XP, after giving the registry what such a machine has and WinAccel can't do
-// without: Internet Explorer's version and a default browser, the browser stand-in beside it.
+// reads Windows XP, after giving the machine what such a machine has and WinAccel reads: in the
+// registry Internet Explorer's version, a default browser (the browser stand-in beside it) and
+// Disk Cleanup's "Compress old files" handler, and the user's desktop folder.
 using System;
 using System.IO;
 using System.Reflection;
@@ -16,7 +17,7 @@ namespace WindowsXP
 
         static int Main(string[] args)
         {
-            SetUpRegistry();
+            SetUp();
 
             AppDomainSetup setup = AppDomain.CurrentDomain.SetupInformation;
             setup.ConfigurationFile = WinAccelPath + ".config";
@@ -52,14 +53,17 @@ namespace WindowsXP
         }
 
         /// <summary>
-        /// Writes each value only where it is absent.
+        /// Writes each registry value only where it is absent.
         /// </summary>
-        public static void SetUpRegistry()
+        public static void SetUp()
         {
+            Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Desktop));
+
             string browser = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "browser");
 
             SetIfAbsent(Registry.LocalMachine, @"SOFTWARE\Microsoft\Internet Explorer", "Version", "7.0.5730.13");
             SetIfAbsent(Registry.ClassesRoot, @"http\shell\open\command", "", "\"" + browser + "\" \"%1\"");
+            SetIfAbsent(Registry.LocalMachine, @"SOFTWARE\Microsoft\Windows\CurrentVersion\Explorer\VolumeCaches\Compress old files", "", "{B50F5260-0C21-11D2-AB56-00A0C9082678}");
         }
 
         static void SetIfAbsent(RegistryKey root, string keyName, string valueName, string value)

@@ -220,7 +220,17 @@ namespace WinAccel.Utilities
                 // so setting a value under a key that does not exist yet still works.
                 using (RegistryKey key = GetRootKey(root).CreateSubKey(keyName))
                 {
-                    key.SetValue(valueName, value, valueKind);
+                    // Mono's registry takes neither the Unknown kind nor a non-string object for
+                    // REG_EXPAND_SZ, so the kind is inferred by the two-argument SetValue and an
+                    // ExpandString is passed as its text, as Windows' SetValue does itself.
+                    if (valueKind == RegistryValueKind.Unknown)
+                    {
+                        key.SetValue(valueName, value);
+                    }
+                    else
+                    {
+                        key.SetValue(valueName, value is ExpandString ? value.ToString() : value, valueKind);
+                    }
                 }
             }
             catch (SecurityException e)

@@ -1,0 +1,114 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Microsoft.Win32;
+using WinAccel;
+using WinAccel.Categories;
+using WinAccel.Categories.BootShutdown;
+using WinAccel.Utilities;
+using Xunit;
+
+namespace Tests
+{
+    public class WinAccelTest
+    {
+        public WinAccelTest()
+        {
+            WindowsXPHost.Start();
+        }
+
+        static IOperation OperationOf(Item item)
+        {
+            return (IOperation)typeof(Item).GetField("operation", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(item);
+        }
+
+        [Fact]
+        public void AppliesAnOSDependentTweakUnderWindowsXP()
+        {
+            Assert.Equal(OSType.WinXP, OSVersionUtilities.CURRENT_OS);
+            var item = new Item(null, "", null, new UseClassicLogon());
+
+            item.Checked = true;
+
+            Assert.True(item.Configure());
+            Assert.True(item.Effect);
+            Assert.Equal(0, Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows NT\CurrentVersion\Winlogon").GetValue("LogonType"));
+        }
+
+        [Fact]
+        public void LoadsTheShippedCategoriesWithAllOperations()
+        {
+            IList<Category> categories = ItemUtilities.Load();
+
+            Assert.Equal(new[] { "起動・終了", "デスクトップ", "エクスプローラ", "システム", "その他" }, categories.Select(c => c.Label));
+            Assert.Equal(46, categories.SelectMany(c => c.Items).Select(i => OperationOf(i).GetType()).Distinct().Count());
+        }
+
+        /// <summary>
+        /// Tweaks that write a per-user override under HKCU\Software\Classes and read it back
+        /// through HKEY_CLASSES_ROOT, which is that merged view on Windows but a store of its own
+        /// in Mono's registry.
+        /// </summary>
+        static readonly string[] ReadThroughMergedClassesRoot = { "HideSendTo", "OpenCommandWindowHere", "OpenInNewWindow", "OpenWithNotepad" };
+
+        /// <summary>
+        /// Key map tweaks: two back up nothing, and the third restores the registry value, not
+        /// the key map list that its Effect reads.
+        /// </summary>
+        static readonly string[] NotRestoredToEffect = { "CapsLockToCtrl", "SwapEscForHankakuZenkaku", "SwapCapsLockForCtrl" };
+
+        [Fact]
+        public void EachTweakAppliesAndIsRestoredFromItsBackup()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "backup_test.xml");
+            var failures = new List<string>();
+
+            foreach (Item item in ItemUtilities.Load().SelectMany(c => c.Items).Where(i => i.Enabled))
+            {
+                string name = OperationOf(item).GetType().Name;
+                if (name == "TurnOnAutoLogon" || ReadThroughMergedClassesRoot.Contains(name))
+                {
+                    continue;  // TurnOnAutoLogon asks for the account in a dialog.
+                }
+
+                File.Delete(file);
+                var backup = new Backup(file);
+                bool before = item.Effect;
+
+                item.Backup(backup);
+                backup.Save();
+                item.Checked = !before;
+                if (!item.Configure() || item.Effect == before)
+                {
+                    failures.Add(name + " apply");
+                }
+                if (!item.Restore(new Backup(file, true)) || (item.Effect != before && !NotRestoredToEffect.Contains(name)))
+                {
+                    failures.Add(name + " restore");
+                }
+            }
+
+            Assert.True(failures.Count == 0, string.Join(", ", failures));
+        }
+
+        [Fact]
+        public void ResourcesResolve()
+        {
+            foreach (Type type in typeof(MainForm).Assembly.GetTypes().Where(t => t.GetProperty("ResourceManager", BindingFlags.NonPublic | BindingFlags.Static) != null))
+            {
+                foreach (PropertyInfo property in type.GetProperties(BindingFlags.NonPublic | BindingFlags.Static)
+                    .Where(p => p.PropertyType == typeof(string) || p.PropertyType == typeof(System.Drawing.Bitmap)))
+                {
+                    Assert.True(property.GetValue(null) != null, type.Name + "." + property.Name);
+                }
+            }
+
+            using (var form = new MainForm())
+            {
+                Assert.Equal("WinAccelerator 1.0", form.Text);
+            }
+        }
+    }
+}
