@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -91,6 +92,40 @@ namespace Tests
             }
 
             Assert.True(failures.Count == 0, string.Join(", ", failures));
+        }
+
+        [Fact]
+        public void GmailForDefaultMailerHandsMailtoLinksToGmailHandler()
+        {
+            var item = new Item(null, "", null, new WinAccel.Categories.Misc.GmailForDefaultMailer());
+            item.Checked = true;
+            Assert.True(item.Configure());
+
+            string command = (string)Registry.ClassesRoot.OpenSubKey(@"mailto\shell\open\command").GetValue("");
+            string log = Path.GetTempFileName();
+            var info = new ProcessStartInfo("mono", command.Replace("%1", "mailto:a@example.com")) { UseShellExecute = false };
+            info.EnvironmentVariables["BROWSER_LOG"] = log;
+            Process.Start(info).WaitForExit();
+
+            Assert.Equal("https://mail.google.com/mail/?extsrc=mailto&url=mailto%3aa%40example.com\n", File.ReadAllText(log));
+        }
+
+        [Fact]
+        public void ExpandStringKeepsItsKindThroughRegistryAndBackup()
+        {
+            var value = new ExpandString(@"%SystemRoot%\Media\start.wav");
+            RegistryUtilities.SetValue(RegistryHive.CurrentUser, @"AppEvents\Test", "ThemeFile", value);
+            string file = Path.Combine(Path.GetTempPath(), "backup_expand.xml");
+            File.Delete(file);
+            var backup = new Backup(file);
+
+            BackupUtilities.SaveValue(backup, RegistryHive.CurrentUser, @"AppEvents\Test", "ThemeFile");
+            backup.Save();
+            object restored = BackupUtilities.LoadValue(new Backup(file, true), RegistryHive.CurrentUser, @"AppEvents\Test", "ThemeFile");
+
+            Assert.Equal(RegistryValueKind.ExpandString, Registry.CurrentUser.OpenSubKey(@"AppEvents\Test").GetValueKind("ThemeFile"));
+            Assert.IsType<ExpandString>(restored);
+            Assert.True(restored.Equals(@"%SystemRoot%\Media\start.wav"));
         }
 
         [Fact]

@@ -20,10 +20,13 @@ namespace Tests
             WindowsXP.Program.SetUp();
             WindowsXP.Program.ReportWindowsXP(typeof(Item).Assembly);
 
-            // Application.StartupPath is the test host's folder here, so the categories are
-            // taken from the test output, where the build put them.
-            typeof(Constants).GetField("CATEGORIES_PATH", BindingFlags.NonPublic | BindingFlags.Static)
-                .SetValue(null, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Categories"));
+            // Application.StartupPath is the test host's folder here, so the categories and
+            // libraries are taken from the test output, where the build put them.
+            foreach (string folder in new[] { "Categories", "Libraries" })
+            {
+                typeof(Constants).GetField(folder.ToUpper() + "_PATH", BindingFlags.NonPublic | BindingFlags.Static)
+                    .SetValue(null, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, folder));
+            }
         }
 
         internal static void Start()
