@@ -16,7 +16,11 @@ namespace Tests
     {
         static WindowsXPHost()
         {
-            Directory.Delete(Path.GetDirectoryName(Environment.GetEnvironmentVariable("MONO_REGISTRY_PATH")), true);
+            string temporary = Path.GetDirectoryName(Environment.GetEnvironmentVariable("MONO_REGISTRY_PATH"));
+            if (Directory.Exists(temporary))
+            {
+                Directory.Delete(temporary, true);
+            }
             WindowsXP.Program.SetUp();
             WindowsXP.Program.ReportWindowsXP(typeof(Item).Assembly);
 
