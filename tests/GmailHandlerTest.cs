@@ -15,8 +15,16 @@ namespace Tests
         /// </summary>
         static string Run(out string browserLog, params string[] args)
         {
+            return RunMono("\"" + Path.Combine(Dir, "Libraries", "GmailHandler.exe") + "\" " + string.Join(" ", args), out browserLog);
+        }
+
+        /// <summary>
+        /// Runs mono with the command line, the browser stand-in recording into a file of its own.
+        /// </summary>
+        internal static string RunMono(string commandLine, out string browserLog)
+        {
             string log = Path.GetTempFileName();
-            var info = new ProcessStartInfo("mono", "\"" + Path.Combine(Dir, "Libraries", "GmailHandler.exe") + "\" " + string.Join(" ", args))
+            var info = new ProcessStartInfo("mono", commandLine)
             {
                 UseShellExecute = false,
                 RedirectStandardOutput = true,

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -102,12 +101,10 @@ namespace Tests
             Assert.True(item.Configure());
 
             string command = (string)Registry.ClassesRoot.OpenSubKey(@"mailto\shell\open\command").GetValue("");
-            string log = Path.GetTempFileName();
-            var info = new ProcessStartInfo("mono", command.Replace("%1", "mailto:a@example.com")) { UseShellExecute = false };
-            info.EnvironmentVariables["BROWSER_LOG"] = log;
-            Process.Start(info).WaitForExit();
+            string browserLog;
+            GmailHandlerTest.RunMono(command.Replace("%1", "mailto:a@example.com"), out browserLog);
 
-            Assert.Equal("https://mail.google.com/mail/?extsrc=mailto&url=mailto%3aa%40example.com\n", File.ReadAllText(log));
+            Assert.Equal("https://mail.google.com/mail/?extsrc=mailto&url=mailto%3aa%40example.com\n", browserLog);
         }
 
         [Fact]
