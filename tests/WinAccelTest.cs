@@ -47,13 +47,6 @@ namespace Tests
         }
 
         /// <summary>
-        /// Tweaks that write a per-user override under HKCU\Software\Classes and read it back
-        /// through HKEY_CLASSES_ROOT, which is that merged view on Windows but a store of its own
-        /// in Mono's registry.
-        /// </summary>
-        static readonly string[] ReadThroughMergedClassesRoot = { "HideSendTo", "OpenCommandWindowHere", "OpenInNewWindow", "OpenWithNotepad" };
-
-        /// <summary>
         /// Key map tweaks: two back up nothing, and the third restores the registry value, not
         /// the key map list that its Effect reads.
         /// </summary>
@@ -68,7 +61,7 @@ namespace Tests
             foreach (Item item in ItemUtilities.Load().SelectMany(c => c.Items).Where(i => i.Enabled))
             {
                 string name = OperationOf(item).GetType().Name;
-                if (name == "TurnOnAutoLogon" || ReadThroughMergedClassesRoot.Contains(name))
+                if (name == "TurnOnAutoLogon")
                 {
                     continue;  // TurnOnAutoLogon asks for the account in a dialog.
                 }
