@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Windows.Forms;
 using Microsoft.Win32;
 using WinAccel;
 using WinAccel.Categories;
@@ -84,6 +86,66 @@ namespace Tests
             }
 
             Assert.True(failures.Count == 0, string.Join(", ", failures));
+        }
+
+        [Fact]
+        public void TurnOnAutoLogonStoresTheAccountFromAMaskedPasswordBox()
+        {
+            WinAccel.Properties.Settings.Default.UseUserNameThread = false;
+            var item = new Item(null, "", null, new TurnOnAutoLogon());
+            bool masked = false;
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += (sender, e) =>
+            {
+                AutoLogonBox box = Application.OpenForms.OfType<AutoLogonBox>().FirstOrDefault();
+                if (box != null)
+                {
+                    timer.Stop();
+                    var passwordBox = (TextBox)typeof(AutoLogonBox).GetField("passwordBox", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
+                    masked = passwordBox.PasswordChar != '\0';
+                    passwordBox.Text = "secret";
+                    ((Button)box.AcceptButton).PerformClick();
+                }
+            };
+            timer.Start();
+
+            item.Checked = true;
+
+            Assert.True(item.Configure());
+            Assert.True(masked);
+            Assert.Equal("secret", Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows NT\CurrentVersion\Winlogon").GetValue("DefaultPassword"));
+        }
+
+        [Fact]
+        public void BackupDateReadsBackAfterTheRegionalSettingsChange()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "backup_culture.xml");
+            File.Delete(file);
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            try
+            {
+                CultureInfo.CurrentCulture = new CultureInfo("en-GB");
+                var backup = new Backup(file);
+                backup.Save();
+
+                CultureInfo.CurrentCulture = new CultureInfo("en-US");
+                Assert.Equal(backup.Date.ToString("yyyy-MM-dd HH:mm:ss"), new Backup(file, true).Date.ToString("yyyy-MM-dd HH:mm:ss"));
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
+        }
+
+        [Fact]
+        public void CopyKeyToKeepsKeysThatHoldNoValues()
+        {
+            RegistryUtilities.SetValue(RegistryHive.CurrentUser, @"Software\CopySource\shell\open\command", null, "notepad.exe");
+            Registry.CurrentUser.CreateSubKey(@"Software\CopySource\shell\open\ddeexec").Close();
+
+            RegistryUtilities.CopyKeyTo(RegistryHive.CurrentUser, @"Software\CopySource", RegistryHive.CurrentUser, @"Software\CopyTarget");
+
+            Assert.Equal(new[] { "command", "ddeexec" }, Registry.CurrentUser.OpenSubKey(@"Software\CopyTarget\shell\open").GetSubKeyNames().OrderBy(n => n));
         }
 
         [Fact]

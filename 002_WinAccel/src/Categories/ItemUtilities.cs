@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Globalization;
 using System.IO;
 using System.Reflection;
 using System.Xml;
@@ -74,8 +75,6 @@ namespace WinAccel.Categories
             settings.IgnoreWhitespace = true;
             settings.IgnoreComments = true;
 
-            // The reader is never disposed, so the file handle stays open until garbage
-            // collection.
             XmlReader reader = XmlReader.Create(file, settings);
 
             try
@@ -96,6 +95,11 @@ namespace WinAccel.Categories
                     file,
                     e);
             }
+            finally
+            {
+                // Closing the reader releases the file on every path.
+                reader.Close();
+            }
             return null;
         }
 
@@ -113,9 +117,9 @@ namespace WinAccel.Categories
                 {
                     try
                     {
-                        // Parsed with the current culture, so "1.5" and "1,5" are read differently
-                        // depending on locale; on failure the priority stays 1.
-                        priority = float.Parse(value);
+                        // Parsed in the invariant culture, so "1.5" reads the same under any
+                        // locale; on failure the priority stays 1.
+                        priority = float.Parse(value, CultureInfo.InvariantCulture);
                     }
                     catch (FormatException e)
                     {

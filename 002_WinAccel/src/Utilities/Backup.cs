@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Windows.Forms;
 using System.Xml;
@@ -71,10 +72,10 @@ namespace WinAccel.Utilities {
                 // file that could not be read.
                 Enabled = LoadDocument(doc, FilePath);
                 if (doc.DocumentElement != null) {
-                    // The date is written with DateTime.ToString() in the current culture, so it
-                    // parses back only under a culture that reads that same format.
+                    // The date is written and read in the invariant culture, so a change of
+                    // regional settings between the two does not alter it.
                     Date = DateTime.Parse(
-                            doc.DocumentElement.GetAttribute(ATTR_DATE));
+                            doc.DocumentElement.GetAttribute(ATTR_DATE), CultureInfo.InvariantCulture);
                 }
             } else if(!ReadOnly) {
                 // A missing file is a new backup and may be written; a missing read-only backup
@@ -90,7 +91,7 @@ namespace WinAccel.Utilities {
                         ELEM_BACKUP, BACKUP_NS_URI);
 
                 Date = DateTime.Now;
-                xmlRoot.SetAttribute(ATTR_DATE, Date.ToString());
+                xmlRoot.SetAttribute(ATTR_DATE, Date.ToString(CultureInfo.InvariantCulture));
                 xmlRoot.SetAttribute(ATTR_VERSION,
                         Application.ProductVersion);
                 doc.AppendChild(xmlRoot);

@@ -213,8 +213,11 @@ namespace WinAccel.Utilities
 			{
 				userNameList = new List<String>();
 
-				_CollectUserName(new System.DirectoryServices.DirectoryEntry(
-					"WinNT://" + Environment.MachineName));
+				using (var root = new System.DirectoryServices.DirectoryEntry(
+					"WinNT://" + Environment.MachineName))
+				{
+					_CollectUserName(root);
+				}
 			}
 			catch (ThreadAbortException)
 			{
@@ -247,6 +250,7 @@ namespace WinAccel.Utilities
 						}
 						break;
 				}
+				child.Dispose();
 			}
 		}
 	}

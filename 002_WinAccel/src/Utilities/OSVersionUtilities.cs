@@ -5,7 +5,7 @@ namespace WinAccel.Utilities
 {
 	internal static class OSVersionUtilities
 	{
-		[DllImport("kernel32.dll")]
+		[DllImport("kernel32.dll", CharSet = CharSet.Auto)]
 		private static extern Boolean GetVersionEx(ref OSVERSIONINFOEX osVersionInfo);
 
 		// Specified in the wProductType of OSVERSIONINFOEX.

@@ -462,11 +462,17 @@ namespace WinAccel.Utilities
         /// <param name="keyTo">A key name of destination.</param>
         internal static void CopyKeyTo(RegistryHive rootFrom, string keyFrom, RegistryHive rootTo, string keyTo)
         {
+            // The destination key is created first, so a source key that holds no values is
+            // copied too.
+            if (ExistsKey(rootFrom, keyFrom))
+            {
+                using (GetRootKey(rootTo).CreateSubKey(keyTo)) { }
+            }
+
             // Copy subkeys from the source key to the destination key.
             foreach (string subKeyName in GetKeyNames(rootFrom, keyFrom))
             {
                 // Subkeys are copied first by recursion and the values of this key after them.
-                // Each SetValue creates the destination path as it goes.
                 CopyKeyTo(rootFrom, CommonUtilities.JoinKey(keyFrom, subKeyName), rootTo, CommonUtilities.JoinKey(keyTo, subKeyName));
             }
 

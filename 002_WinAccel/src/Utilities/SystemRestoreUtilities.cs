@@ -77,10 +77,9 @@ namespace WinAccel.Utilities {
 
 				case OSType.WinXP:
 				case OSType.WinVista:
-				case OSType.Win7: {
-					var managementClass = new ManagementClass(@"root\default:SystemRestore");
-
-					var args = managementClass.GetMethodParameters("CreateRestorePoint");
+				case OSType.Win7:
+					using (var managementClass = new ManagementClass(@"root\default:SystemRestore"))
+					using (var args = managementClass.GetMethodParameters("CreateRestorePoint")) {
 					args["Description"] = Resources.TXT_RestorePointDescription;
 					args["RestorePointType"] = 12;
 					args["EventType"] = 100;
@@ -99,7 +98,10 @@ namespace WinAccel.Utilities {
 						return RestorePointStatus.DISABLED;
 					}
 
-					switch ((uint)result.GetPropertyValue("ReturnValue")) {
+					uint returnValue = (uint)result.GetPropertyValue("ReturnValue");
+					result.Dispose();
+
+					switch (returnValue) {
 						case 0:
 							return RestorePointStatus.CREATED;
 						case 1058:
@@ -170,10 +172,11 @@ namespace WinAccel.Utilities {
 			try {
 				process = Process.Start(filePath);
 			}
-			catch (Win32Exception) {
-			}
-			catch (FileNotFoundException e) {
+			catch (Win32Exception e) when (e.NativeErrorCode == 2) {
+				// Process.Start reports a missing file as ERROR_FILE_NOT_FOUND (2).
 				MessageUtilities.ShowError(Resources.MSG_NotFoundSystemRestore, filePath, e);
+			}
+			catch (Win32Exception) {
 			}
 
 			// False both when the file is missing and when the process fails to start; only the

@@ -91,6 +91,7 @@ namespace WinAccel.Categories.BootShutdown
             tableLayout.Controls.Add( passwordLabel, 0, 3 );
 
             passwordBox = CreateTextBox();
+            passwordBox.UseSystemPasswordChar = true;
             tableLayout.Controls.Add( passwordBox, 1, 3 );
 
             Label noteLabel = CreateLabel( "noteLabel", resources );

@@ -22,6 +22,8 @@ namespace System.Windows.Forms
         private int idealCheckSize = 13;
 
         private bool isBold;
+        private Font boldFont;
+        private Font boldFontBase;
 
         public ModifiedCheckedListBox()
         {
@@ -32,9 +34,18 @@ namespace System.Windows.Forms
         {
             get
             {
-                // Each read builds a new Font, bold while the item being drawn has a changed check
-                // state.
-                return isBold ? CommonUtilities.createFont(base.Font, FontStyle.Bold) : base.Font;
+                // Bold while the item being drawn has a changed check state. The bold font is built
+                // once for each base font and reused on later reads.
+                if (isBold && boldFontBase != base.Font)
+                {
+                    if (boldFont != null)
+                    {
+                        boldFont.Dispose();
+                    }
+                    boldFontBase = base.Font;
+                    boldFont = CommonUtilities.createFont(base.Font, FontStyle.Bold);
+                }
+                return isBold ? boldFont : base.Font;
             }
             set
             {
@@ -74,6 +85,7 @@ namespace System.Windows.Forms
                 
                 base.OnDrawItem(e);
             }
+            this.isBold = false;
         }
 
         private void DrawInactiveCheckBox(DrawItemEventArgs e)
@@ -205,6 +217,12 @@ namespace System.Windows.Forms
             }
             base.WmReflectCommand(ref m);
             var x = this.PointToClient(Control.MousePosition).X;
+            if (RightToLeft == RightToLeft.Yes)
+            {
+                // In right-to-left layout the glyph sits at the right edge, so x is measured from
+                // that edge.
+                x = this.ClientSize.Width - x;
+            }
             if (isChecked.HasValue)
             {
                 // The comparison uses the last measured glyph width plus the 1-pixel border.
