@@ -2,7 +2,6 @@ namespace WinAccel.Utilities {
 	using System;
 	using System.ComponentModel;
 	using System.Diagnostics;
-	using System.IO;
 	using System.Management;
 	using System.Runtime.InteropServices;
 	using System.Windows.Forms;
