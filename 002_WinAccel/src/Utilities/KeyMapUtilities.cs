@@ -17,7 +17,7 @@ namespace WinAccel.Utilities {
 		static readonly List<byte[]> keyMapList = new List<byte[]>();
 
 		static KeyMapUtilities() {
-			var scancode_map = RegistryUtilities.GetValue(RegistryHive.LocalMachine, KEY_NAME, VALUE_NAME) as byte[];
+			var scancode_map = RegistryUtilities.GetValue(ROOT, KEY_NAME, VALUE_NAME) as byte[];
 
 			if (scancode_map != null) {
 				var bytes_array = ConvertToBytesArray(scancode_map);
@@ -140,7 +140,7 @@ namespace WinAccel.Utilities {
 				}
 			}
 
-			RegistryUtilities.SetValue(RegistryHive.LocalMachine, KEY_NAME, VALUE_NAME, GenerateScancodeMap());
+			RegistryUtilities.SetValue(ROOT, KEY_NAME, VALUE_NAME, GenerateScancodeMap());
 		}
 
 		/// <summary>
@@ -156,10 +156,10 @@ namespace WinAccel.Utilities {
 			}
 
 			if (keyMapList.Count == 0) {
-				RegistryUtilities.DeleteValue(RegistryHive.LocalMachine, KEY_NAME, VALUE_NAME);
+				RegistryUtilities.DeleteValue(ROOT, KEY_NAME, VALUE_NAME);
 			}
 			else {
-				RegistryUtilities.SetValue(RegistryHive.LocalMachine, KEY_NAME, VALUE_NAME, GenerateScancodeMap());
+				RegistryUtilities.SetValue(ROOT, KEY_NAME, VALUE_NAME, GenerateScancodeMap());
 			}
 		}
 	}

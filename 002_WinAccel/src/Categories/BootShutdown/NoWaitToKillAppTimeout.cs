@@ -95,7 +95,7 @@ namespace WinAccel.Categories.BootShutdown
                 //    because HungAppTimeout works only when the app doesn't respond the messages from the system,but if it always does,
                 //    HungAppTimeout is killless.
                 // 3. WaitToKillAppTimeout value is not larger than 5000.
-                string waitToKillAppTimeout = RegistryUtilities.GetValue(RegistryHive.CurrentUser, KEY_NAME, VALUE_NAME) as string;
+                string waitToKillAppTimeout = RegistryUtilities.GetValue(ROOT, KEY_NAME, VALUE_NAME) as string;
                 if (OSFlag.WinVista || OSFlag.Win2008)
                 {
                     // On Vista and 2008 a missing value means Windows uses its built-in 10 s,
@@ -106,7 +106,7 @@ namespace WinAccel.Categories.BootShutdown
                     }
                     else
                     {
-                        string hungAppTimeout = RegistryUtilities.GetValue(RegistryHive.CurrentUser, KEY_NAME, "HungAppTimeout") as string;
+                        string hungAppTimeout = RegistryUtilities.GetValue(ROOT, KEY_NAME, "HungAppTimeout") as string;
                         // A missing HungAppTimeout is treated as 5000, so e.g. "4000" is below it
                         // and counts as on.
                         if (string.IsNullOrEmpty(hungAppTimeout)) hungAppTimeout = EFFECT_TIMEOUT;
@@ -136,7 +136,7 @@ namespace WinAccel.Categories.BootShutdown
                 Save(Backup.DEFAULT);
                 // On Vista and 2008 EFFECT is null, so what this writes is left to
                 // RegistryUtilities.SetValue.
-                RegistryUtilities.SetValue(RegistryHive.CurrentUser, KEY_NAME, VALUE_NAME, EFFECT);
+                RegistryUtilities.SetValue(ROOT, KEY_NAME, VALUE_NAME, EFFECT);
             }
             else
             {
@@ -150,7 +150,7 @@ namespace WinAccel.Categories.BootShutdown
         /// </summary>
         public bool Save(Backup backup)
         {
-            BackupUtilities.SaveValue(backup, RegistryHive.CurrentUser, KEY_NAME, VALUE_NAME);
+            BackupUtilities.SaveValue(backup, ROOT, KEY_NAME, VALUE_NAME);
             return true;
         }
 
@@ -159,9 +159,9 @@ namespace WinAccel.Categories.BootShutdown
         /// </summary>
         public bool Load(Backup backup)
         {
-            string value = BackupUtilities.LoadValue(backup, RegistryHive.CurrentUser, KEY_NAME, VALUE_NAME) as string; // Maybe null.
+            string value = BackupUtilities.LoadValue(backup, ROOT, KEY_NAME, VALUE_NAME) as string; // Maybe null.
             // An empty or missing backup falls back to the OS default: 20000 or 10000.
-            RegistryUtilities.SetValue(RegistryHive.CurrentUser, KEY_NAME, VALUE_NAME, string.IsNullOrEmpty(value) ? DEFAULT : value);
+            RegistryUtilities.SetValue(ROOT, KEY_NAME, VALUE_NAME, string.IsNullOrEmpty(value) ? DEFAULT : value);
             return true;
         }
 

@@ -34,13 +34,13 @@ namespace WinAccel.Categories.BootShutdown
             {
                 if (OSFlag.WinXP)
                 {
-                    if (RegistryUtilities.ExistsValue(RegistryHive.LocalMachine, KEY_SYSTEM, LOGON_TYPE))
+                    if (RegistryUtilities.ExistsValue(ROOT, KEY_SYSTEM, LOGON_TYPE))
                     {
-                        return RegistryUtilities.EqualsValue(RegistryHive.LocalMachine, KEY_SYSTEM, LOGON_TYPE, CLASSIC_LOGON);
+                        return RegistryUtilities.EqualsValue(ROOT, KEY_SYSTEM, LOGON_TYPE, CLASSIC_LOGON);
                     }
-                    return RegistryUtilities.EqualsValue(RegistryHive.LocalMachine, KEY_WIN_LOGON, LOGON_TYPE, CLASSIC_LOGON);
+                    return RegistryUtilities.EqualsValue(ROOT, KEY_WIN_LOGON, LOGON_TYPE, CLASSIC_LOGON);
                 }
-                return RegistryUtilities.EqualsValue(RegistryHive.LocalMachine, KEY_SYSTEM, DONT_DISPLAY_LAST_USER_NAME, DONT_DISPLAY_NAME);
+                return RegistryUtilities.EqualsValue(ROOT, KEY_SYSTEM, DONT_DISPLAY_LAST_USER_NAME, DONT_DISPLAY_NAME);
             }
         }
 
@@ -48,13 +48,13 @@ namespace WinAccel.Categories.BootShutdown
         {
             if (OSFlag.WinXP)
             {
-                if (RegistryUtilities.ExistsValue(RegistryHive.LocalMachine, KEY_SYSTEM, LOGON_TYPE))
+                if (RegistryUtilities.ExistsValue(ROOT, KEY_SYSTEM, LOGON_TYPE))
                 {
-                    RegistryUtilities.SetValue(RegistryHive.LocalMachine, KEY_SYSTEM, LOGON_TYPE, effect ? CLASSIC_LOGON : WELCOME_SCREEN);
+                    RegistryUtilities.SetValue(ROOT, KEY_SYSTEM, LOGON_TYPE, effect ? CLASSIC_LOGON : WELCOME_SCREEN);
                 }
                 else
                 {
-                    RegistryUtilities.SetValue(RegistryHive.LocalMachine, KEY_WIN_LOGON, LOGON_TYPE, effect ? CLASSIC_LOGON : WELCOME_SCREEN);
+                    RegistryUtilities.SetValue(ROOT, KEY_WIN_LOGON, LOGON_TYPE, effect ? CLASSIC_LOGON : WELCOME_SCREEN);
                 }
             }
             else
@@ -64,7 +64,7 @@ namespace WinAccel.Categories.BootShutdown
                 {
                     return false;
                 }
-                RegistryUtilities.SetValue(RegistryHive.LocalMachine, KEY_SYSTEM, DONT_DISPLAY_LAST_USER_NAME, effect ? DONT_DISPLAY_NAME : DISPLAY_NAME);
+                RegistryUtilities.SetValue(ROOT, KEY_SYSTEM, DONT_DISPLAY_LAST_USER_NAME, effect ? DONT_DISPLAY_NAME : DISPLAY_NAME);
             }
             return true;
         }
@@ -75,12 +75,12 @@ namespace WinAccel.Categories.BootShutdown
         {
             if (OSFlag.WinXP)
             {
-                BackupUtilities.SaveValue(backup, RegistryHive.LocalMachine, KEY_SYSTEM, LOGON_TYPE);
-                BackupUtilities.SaveValue(backup, RegistryHive.LocalMachine, KEY_WIN_LOGON, LOGON_TYPE);
+                BackupUtilities.SaveValue(backup, ROOT, KEY_SYSTEM, LOGON_TYPE);
+                BackupUtilities.SaveValue(backup, ROOT, KEY_WIN_LOGON, LOGON_TYPE);
             }
             else
             {
-                BackupUtilities.SaveValue(backup, RegistryHive.LocalMachine, KEY_SYSTEM, DONT_DISPLAY_LAST_USER_NAME);
+                BackupUtilities.SaveValue(backup, ROOT, KEY_SYSTEM, DONT_DISPLAY_LAST_USER_NAME);
             }
             return true;
         }
@@ -89,16 +89,16 @@ namespace WinAccel.Categories.BootShutdown
         {
             if (OSFlag.WinXP)
             {
-                int? valueLogonTypeSystem = BackupUtilities.LoadValue(backup, RegistryHive.LocalMachine, KEY_SYSTEM, LOGON_TYPE) as int?;
-                RegistryUtilities.SetValue(RegistryHive.LocalMachine, KEY_SYSTEM, LOGON_TYPE, valueLogonTypeSystem);
+                int? valueLogonTypeSystem = BackupUtilities.LoadValue(backup, ROOT, KEY_SYSTEM, LOGON_TYPE) as int?;
+                RegistryUtilities.SetValue(ROOT, KEY_SYSTEM, LOGON_TYPE, valueLogonTypeSystem);
 
-                int? valueLogonTypeWinLogon = BackupUtilities.LoadValue(backup, RegistryHive.LocalMachine, KEY_WIN_LOGON, LOGON_TYPE) as int?;
-                RegistryUtilities.SetValue(RegistryHive.LocalMachine, KEY_WIN_LOGON, LOGON_TYPE, valueLogonTypeWinLogon);
+                int? valueLogonTypeWinLogon = BackupUtilities.LoadValue(backup, ROOT, KEY_WIN_LOGON, LOGON_TYPE) as int?;
+                RegistryUtilities.SetValue(ROOT, KEY_WIN_LOGON, LOGON_TYPE, valueLogonTypeWinLogon);
             }
             else
             {
-                int? value = BackupUtilities.LoadValue(backup, RegistryHive.LocalMachine, KEY_SYSTEM, DONT_DISPLAY_LAST_USER_NAME) as int?;
-                RegistryUtilities.SetValue(RegistryHive.LocalMachine, KEY_SYSTEM, DONT_DISPLAY_LAST_USER_NAME, value);
+                int? value = BackupUtilities.LoadValue(backup, ROOT, KEY_SYSTEM, DONT_DISPLAY_LAST_USER_NAME) as int?;
+                RegistryUtilities.SetValue(ROOT, KEY_SYSTEM, DONT_DISPLAY_LAST_USER_NAME, value);
             }
             return true;
         }

@@ -102,7 +102,7 @@ namespace WinAccel.Categories.Desktop
         {
             get
             {
-                bool result = RegistryUtilities.EqualsValue(RegistryHive.CurrentUser, KEY_NAME, VALUE_NAME, EFFECT);
+                bool result = RegistryUtilities.EqualsValue(ROOT, KEY_NAME, VALUE_NAME, EFFECT);
                 // When the visual-effects page has run it may have set the third byte to 0x01;
                 // that mask still counts as on. Example on XP: B0 12 01 80.
                 if (!result && HAS_VISUAL_EFFECTS)
@@ -115,7 +115,7 @@ namespace WinAccel.Categories.Desktop
                     byte[] EFFECT1 = (byte[])EFFECT.Clone();
                     // The clone keeps the shared static EFFECT array unchanged.
                     EFFECT1[2] = 0x01;
-                    return RegistryUtilities.EqualsValue(RegistryHive.CurrentUser, KEY_NAME, VALUE_NAME, EFFECT1);
+                    return RegistryUtilities.EqualsValue(ROOT, KEY_NAME, VALUE_NAME, EFFECT1);
                 }
                 return result;
             }
@@ -131,11 +131,11 @@ namespace WinAccel.Categories.Desktop
                 // The current values are saved before the overwrite so turning the item off can
                 // bring them back.
                 Save(Backup.DEFAULT);
-                RegistryUtilities.SetValue(RegistryHive.CurrentUser, KEY_NAME, VALUE_NAME, EFFECT);
+                RegistryUtilities.SetValue(ROOT, KEY_NAME, VALUE_NAME, EFFECT);
                 if (HAS_VISUAL_EFFECTS)
                 {
                     // 3 is "Custom", which keeps the page from overwriting the mask with a preset.
-                    RegistryUtilities.SetValue(RegistryHive.CurrentUser, KEY_VISUAL_EFFECTS, VISUAL_FX_SETTING, 3);
+                    RegistryUtilities.SetValue(ROOT, KEY_VISUAL_EFFECTS, VISUAL_FX_SETTING, 3);
                 }
             }
             else
@@ -150,10 +150,10 @@ namespace WinAccel.Categories.Desktop
         /// </summary>
         public bool Save(Backup backup)
         {
-            BackupUtilities.SaveValue(backup, RegistryHive.CurrentUser, KEY_NAME, VALUE_NAME);
+            BackupUtilities.SaveValue(backup, ROOT, KEY_NAME, VALUE_NAME);
             if (HAS_VISUAL_EFFECTS)
             {
-                BackupUtilities.SaveValue(backup, RegistryHive.CurrentUser, KEY_VISUAL_EFFECTS, VISUAL_FX_SETTING);
+                BackupUtilities.SaveValue(backup, ROOT, KEY_VISUAL_EFFECTS, VISUAL_FX_SETTING);
             }
             return true;
         }
@@ -163,15 +163,15 @@ namespace WinAccel.Categories.Desktop
         /// </summary>
         public bool Load(Backup backup)
         {
-            byte[] value = BackupUtilities.LoadValue(backup, RegistryHive.CurrentUser, KEY_NAME, VALUE_NAME) as byte[]; // Maybe null.
+            byte[] value = BackupUtilities.LoadValue(backup, ROOT, KEY_NAME, VALUE_NAME) as byte[]; // Maybe null.
             // With no backup the OS default mask is written rather than null.
-            RegistryUtilities.SetValue(RegistryHive.CurrentUser, KEY_NAME, VALUE_NAME, value == null ? DEFAULT : value);
+            RegistryUtilities.SetValue(ROOT, KEY_NAME, VALUE_NAME, value == null ? DEFAULT : value);
 
             if (HAS_VISUAL_EFFECTS)
             {
-                int? value2 = BackupUtilities.LoadValue(backup, RegistryHive.CurrentUser, KEY_VISUAL_EFFECTS, VISUAL_FX_SETTING) as int?;
+                int? value2 = BackupUtilities.LoadValue(backup, ROOT, KEY_VISUAL_EFFECTS, VISUAL_FX_SETTING) as int?;
                 // With no backup, 0 lets Windows choose the visual effects again.
-                RegistryUtilities.SetValue(RegistryHive.CurrentUser, KEY_VISUAL_EFFECTS, VISUAL_FX_SETTING, value2 == null ? 0 : value2);
+                RegistryUtilities.SetValue(ROOT, KEY_VISUAL_EFFECTS, VISUAL_FX_SETTING, value2 == null ? 0 : value2);
             }
 
             return true;

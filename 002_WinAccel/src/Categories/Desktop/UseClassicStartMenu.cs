@@ -19,17 +19,17 @@ namespace WinAccel.Categories.Desktop
         /// Effect is on only when the value is a DWORD equal to 1. Any other number, or a missing
         /// value, counts as off.
         /// </summary>
-        public bool Effect { get { return RegistryUtilities.EqualsValue(RegistryHive.CurrentUser, KEY_NAME, VALUE_NAME, EFFECT); } }
+        public bool Effect { get { return RegistryUtilities.EqualsValue(ROOT, KEY_NAME, VALUE_NAME, EFFECT); } }
 
         public bool Execute(bool effect)
         {
             if (effect)
             {
-                RegistryUtilities.SetValue(RegistryHive.CurrentUser, KEY_NAME, VALUE_NAME, EFFECT);
+                RegistryUtilities.SetValue(ROOT, KEY_NAME, VALUE_NAME, EFFECT);
             }
             else
             {
-                RegistryUtilities.DeleteValue(RegistryHive.CurrentUser, KEY_NAME, VALUE_NAME);
+                RegistryUtilities.DeleteValue(ROOT, KEY_NAME, VALUE_NAME);
             }
             return true;
         }
@@ -38,7 +38,7 @@ namespace WinAccel.Categories.Desktop
 
         public bool Save(Backup backup)
         {
-            BackupUtilities.SaveValue(backup, RegistryHive.CurrentUser, KEY_NAME, VALUE_NAME);
+            BackupUtilities.SaveValue(backup, ROOT, KEY_NAME, VALUE_NAME);
             return true;
         }
 
@@ -48,8 +48,8 @@ namespace WinAccel.Categories.Desktop
         /// </summary>
         public bool Load(Backup backup)
         {
-            int? value = BackupUtilities.LoadValue(backup, RegistryHive.CurrentUser, KEY_NAME, VALUE_NAME) as int?;
-            RegistryUtilities.SetValue(RegistryHive.CurrentUser, KEY_NAME, VALUE_NAME, value);
+            int? value = BackupUtilities.LoadValue(backup, ROOT, KEY_NAME, VALUE_NAME) as int?;
+            RegistryUtilities.SetValue(ROOT, KEY_NAME, VALUE_NAME, value);
             return true;
         }
 

@@ -19,19 +19,19 @@ namespace WinAccel.Categories.Explorer
         /// Effect is on only when the stored bytes equal four zero bytes. They are compared element
         /// by element, because the value is an array.
         /// </summary>
-        public bool Effect { get { return RegistryUtilities.EqualsValue(RegistryHive.CurrentUser, KEY_NAME, VALUE_NAME, EFFECT); } }
+        public bool Effect { get { return RegistryUtilities.EqualsValue(ROOT, KEY_NAME, VALUE_NAME, EFFECT); } }
 
         public bool Execute(bool effect)
         {
             if (effect)
             {
                 // A byte array is written as REG_BINARY.
-                RegistryUtilities.SetValue(RegistryHive.CurrentUser, KEY_NAME, VALUE_NAME, EFFECT);
+                RegistryUtilities.SetValue(ROOT, KEY_NAME, VALUE_NAME, EFFECT);
             }
             else
             {
                 // Turning the effect off removes the value instead of writing a different one.
-                RegistryUtilities.DeleteValue(RegistryHive.CurrentUser, KEY_NAME, VALUE_NAME);
+                RegistryUtilities.DeleteValue(ROOT, KEY_NAME, VALUE_NAME);
             }
             return true;
         }
@@ -40,7 +40,7 @@ namespace WinAccel.Categories.Explorer
 
         public bool Save(Backup backup)
         {
-            BackupUtilities.SaveValue(backup, RegistryHive.CurrentUser, KEY_NAME, VALUE_NAME);
+            BackupUtilities.SaveValue(backup, ROOT, KEY_NAME, VALUE_NAME);
             return true;
         }
 
@@ -48,8 +48,8 @@ namespace WinAccel.Categories.Explorer
         {
             // If the backup entry is missing or is not a byte[], the as cast gives null, and
             // SetValue then deletes the value.
-            byte[] value = BackupUtilities.LoadValue(backup, RegistryHive.CurrentUser, KEY_NAME, VALUE_NAME) as byte[];
-            RegistryUtilities.SetValue(RegistryHive.CurrentUser, KEY_NAME, VALUE_NAME, value);
+            byte[] value = BackupUtilities.LoadValue(backup, ROOT, KEY_NAME, VALUE_NAME) as byte[];
+            RegistryUtilities.SetValue(ROOT, KEY_NAME, VALUE_NAME, value);
             return true;
         }
 

@@ -43,7 +43,7 @@ namespace WinAccel.Categories.Misc
 				if (OSFlag.WinVista || OSFlag.Win2008 || OSFlag.Win7 || OSFlag.Win2008R2)
 				{
 					// for Vista
-					String value = RegistryUtilities.GetValue(RegistryHive.CurrentUser, KEY_USER_CHOICE, PROG_ID) as String;
+					String value = RegistryUtilities.GetValue(HKCU, KEY_USER_CHOICE, PROG_ID) as String;
 					// The ProgID only counts when its class key also exists under HKCR.
 					if (KEY_GMAIL_PROG_ID == value && RegistryUtilities.ExistsKey(HKCR, KEY_GMAIL_PROG_ID))
 					{
@@ -135,7 +135,7 @@ namespace WinAccel.Categories.Misc
 		{
 			// The whole mailto class is deleted first, so that no keys from the previous handler
 			// survive the copy.
-			RegistryUtilities.DeleteKey(RegistryHive.ClassesRoot, KEY_MAILTO);
+			RegistryUtilities.DeleteKey(HKCR, KEY_MAILTO);
 
 			// With a null mailer, only a bare URL Protocol marker is written.
 			if (mailer == null)

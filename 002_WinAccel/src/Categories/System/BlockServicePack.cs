@@ -17,15 +17,15 @@ namespace WinAccel.Categories.System {
 		}
 
 		public bool Effect {
-			get { return RegistryUtilities.EqualsValue(RegistryHive.LocalMachine, KEY_NAME, VALUE_NAME, EFFECT); }
+			get { return RegistryUtilities.EqualsValue(ROOT, KEY_NAME, VALUE_NAME, EFFECT); }
 		}
 
 		public bool Execute(bool effect) {
 			if (effect) {
-				RegistryUtilities.SetValue(RegistryHive.LocalMachine, KEY_NAME, VALUE_NAME, EFFECT);
+				RegistryUtilities.SetValue(ROOT, KEY_NAME, VALUE_NAME, EFFECT);
 			}
 			else {
-				RegistryUtilities.DeleteValue(RegistryHive.LocalMachine, KEY_NAME, VALUE_NAME);
+				RegistryUtilities.DeleteValue(ROOT, KEY_NAME, VALUE_NAME);
 			}
 
 			return true;
@@ -40,7 +40,7 @@ namespace WinAccel.Categories.System {
 			// A missing or non-integer backup value comes through as null and is passed to
 			// SetValue as is.
 			var value = BackupUtilities.LoadValue(backup, ROOT, KEY_NAME, VALUE_NAME) as int?;
-			RegistryUtilities.SetValue(RegistryHive.LocalMachine, KEY_NAME, VALUE_NAME, value);
+			RegistryUtilities.SetValue(ROOT, KEY_NAME, VALUE_NAME, value);
 
 			return true;
 		}
