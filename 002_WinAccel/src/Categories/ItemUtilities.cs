@@ -82,7 +82,7 @@ namespace WinAccel.Categories
                 while (reader.Read())
                 {
                     // Only the first category element in a file is read.
-                    if (reader.NodeType.Equals(XmlNodeType.Element) && IsElement(reader, "category"))
+                    if (reader.NodeType.Equals(XmlNodeType.Element) && IsElement(reader, ItemConstants.ELEM_CATEGORY))
                     {
                         return ParseCategory(reader.ReadSubtree(), file);
                     }
@@ -109,10 +109,10 @@ namespace WinAccel.Categories
             // attributes are read here; the outer loop never runs a second time.
             while (reader.Read())
             {
-                string label = reader.GetAttribute("label");
-                string tips = reader.GetAttribute("tips");
+                string label = reader.GetAttribute(ItemConstants.ATTR_LABEL);
+                string tips = reader.GetAttribute(ItemConstants.ATTR_TIPS);
                 float priority = 1f; // Default: 1.
-                string value = reader.GetAttribute("priority");
+                string value = reader.GetAttribute(ItemConstants.ATTR_PRIORITY);
                 if (value != null)
                 {
                     try
@@ -134,7 +134,7 @@ namespace WinAccel.Categories
                 Image image = null;
                 // Image and description paths are relative to the folder of the XML file.
                 string directory = Directory.GetParent(file).FullName;
-                value = reader.GetAttribute("image");
+                value = reader.GetAttribute(ItemConstants.ATTR_IMAGE);
                 if (value != null)
                 {
                     try
@@ -165,7 +165,7 @@ namespace WinAccel.Categories
                 // Reads to the end of the subtree, taking item elements at any depth.
                 while (reader.Read())
                 {
-                    if (reader.NodeType.Equals(XmlNodeType.Element) && IsElement(reader, "item"))
+                    if (reader.NodeType.Equals(XmlNodeType.Element) && IsElement(reader, ItemConstants.ELEM_ITEM))
                     {
                         Item item = ParseItem(reader.ReadSubtree(), category);
                         if (item != null)
@@ -190,20 +190,20 @@ namespace WinAccel.Categories
             {
                 if (reader.NodeType.Equals(XmlNodeType.Element))
                 {
-                    if (IsElement(reader, "title"))
+                    if (IsElement(reader, ItemConstants.ELEM_TITLE))
                     {
                         title = reader.ReadString();
                     }
-                    else if (IsElement(reader, "description"))
+                    else if (IsElement(reader, ItemConstants.ELEM_DESCRIPTION))
                     {
-                        string value = reader.GetAttribute("src"); // Assert value maybe empty string.
+                        string value = reader.GetAttribute(ItemConstants.ATTR_SRC); // Assert value maybe empty string.
                         // A missing or empty src gives a null description, not the category
                         // folder.
                         description = string.IsNullOrEmpty(value) ? null : Path.Combine(category.Directory, value);
                     }
-                    else if (IsElement(reader, "operation"))
+                    else if (IsElement(reader, ItemConstants.ELEM_OPERATION))
                     {
-                        string value = reader.GetAttribute("name");
+                        string value = reader.GetAttribute(ItemConstants.ATTR_NAME);
                         if (value != null)
                         {
                             // The name must be a full type name inside this assembly, with a

@@ -183,7 +183,7 @@ namespace WinAccel.Utilities
                     // If the chosen file is named backup.xml, a warning is shown first. Answering
                     // Yes cancels the OK and keeps the dialog open, so the user must confirm by
                     // answering No. The file name comparison is case-sensitive.
-                    if ("backup.xml".Equals(System.IO.Path.GetFileName(dialog.FileName)))
+                    if (Backup.BACKUP_FILE.Equals(System.IO.Path.GetFileName(dialog.FileName)))
                     {
                         e.Cancel = DialogResult.Yes == MessageUtilities.ShowWarningConfirm(Resources.MSG_RestoreFromDefaultBackup);
                     }

@@ -329,7 +329,7 @@ namespace WinAccel.Utilities
             // This splits the path at the last backslash into parent and leaf. For example,
             // "A\B\C" gives the parent "A\B" and the leaf "C", while "A" has no parent and is
             // deleted from the root.
-            int index = deleteKeyName.LastIndexOf('\\');
+            int index = deleteKeyName.LastIndexOf(CommonUtilities.KEY_SEPARATOR);
             if (index == -1)
             {
                 // Delete directly if the specified key is one level down under the root key.

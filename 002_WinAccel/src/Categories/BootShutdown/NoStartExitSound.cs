@@ -127,7 +127,7 @@ namespace WinAccel.Categories.BootShutdown
             get {
                 // With a boot-time sound, the tweak counts as applied only when
                 // DisableStartupSound is exactly 1.
-                if ( HAS_START_UP_SOUND && ! RegistryUtilities.EqualsValue( HKLM, KEY_BOOT_ANIMATION, DISABLE_STARTUP_SOUND, ( Int32 ) DISABLE_STARTUP ) ) {
+                if ( HAS_START_UP_SOUND && ! RegistryUtilities.EqualsValue( HKLM, KEY_BOOT_ANIMATION, DISABLE_STARTUP_SOUND, DISABLE_STARTUP ) ) {
                     return false;
                 }
 

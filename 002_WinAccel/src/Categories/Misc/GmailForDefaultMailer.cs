@@ -52,7 +52,7 @@ namespace WinAccel.Categories.Misc
 				}
 
 				String command = InternetUtilities.GetShellOpenCommand(KEY_MAILTO);
-				if (!String.IsNullOrEmpty(command) && command.Contains("GmailHandler.exe")
+				if (!String.IsNullOrEmpty(command) && command.Contains(GmailUtilities.GMAIL_HANDLER_EXE)
 					&& RegistryUtilities.EqualsDefaultValue(HKLM, KEY_MAIL, EFFECT))
 				{
 					return true;
