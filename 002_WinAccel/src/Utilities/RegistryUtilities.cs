@@ -69,11 +69,11 @@ namespace WinAccel.Utilities
                     }
                 }
             }
-            catch (SecurityException e)
+            catch (SecurityException)
             {
                 MessageUtilities.ShowError(string.Format(Resources.MSG_RegistryKeyReadPermissionError, keyName));
             }
-            catch (UnauthorizedAccessException e)
+            catch (UnauthorizedAccessException)
             {
                 MessageUtilities.ShowError(string.Format(Resources.MSG_RegistryKeyReadPermissionError, keyName));
             }
@@ -175,7 +175,7 @@ namespace WinAccel.Utilities
                     return key != null;
                 }
             }
-            catch (SecurityException e)
+            catch (SecurityException)
             {
                 MessageUtilities.ShowError(string.Format(Resources.MSG_RegistryKeyReadPermissionError, keyName));
             }
@@ -233,14 +233,14 @@ namespace WinAccel.Utilities
                     }
                 }
             }
-            catch (SecurityException e)
+            catch (SecurityException)
             {
                 // Write failures are both shown and rethrown, unlike read failures, so the caller
                 // does not treat a failed change as applied.
                 MessageUtilities.ShowError(string.Format(Resources.MSG_RegistryKeyWritePermissionError, keyName));
                 throw;
             }
-            catch (UnauthorizedAccessException e)
+            catch (UnauthorizedAccessException)
             {
                 MessageUtilities.ShowError(string.Format(Resources.MSG_RegistryKeyWritePermissionError, keyName));
                 throw;
@@ -297,12 +297,12 @@ namespace WinAccel.Utilities
                     }
                 }
             }
-            catch (SecurityException e)
+            catch (SecurityException)
             {
                 MessageUtilities.ShowError(string.Format(Resources.MSG_RegistryValueDeletePermissionError, valueName));
                 throw;
             }
-            catch (UnauthorizedAccessException e)
+            catch (UnauthorizedAccessException)
             {
                 MessageUtilities.ShowError(string.Format(Resources.MSG_RegistryValueDeletePermissionError, valueName));
                 throw;
@@ -373,15 +373,15 @@ namespace WinAccel.Utilities
                     }
                 }
             }
-            catch (ArgumentException e)
+            catch (ArgumentException)
             {
             }
-            catch (SecurityException e)
+            catch (SecurityException)
             {
                 MessageUtilities.ShowError(string.Format(Resources.MSG_RegistryKeyDeletePermissionError, subKeyName));
                 throw;
             }
-            catch (UnauthorizedAccessException e)
+            catch (UnauthorizedAccessException)
             {
                 MessageUtilities.ShowError(string.Format(Resources.MSG_RegistryKeyDeletePermissionError, subKeyName));
                 throw;
@@ -407,15 +407,15 @@ namespace WinAccel.Utilities
                     }
                 }
             }
-            catch (SecurityException e)
+            catch (SecurityException)
             {
                 MessageUtilities.ShowError(string.Format(Resources.MSG_RegistryKeyReadPermissionError, keyName));
             }
-            catch (UnauthorizedAccessException e)
+            catch (UnauthorizedAccessException)
             {
                 MessageUtilities.ShowError(string.Format(Resources.MSG_RegistryKeyReadPermissionError, keyName));
             }
-            catch (IOException e)
+            catch (IOException)
             {
                 MessageUtilities.ShowError(string.Format(Resources.MSG_AccessDeletedRegistryKey, keyName));
             }
@@ -438,15 +438,15 @@ namespace WinAccel.Utilities
                     }
                 }
             }
-            catch (SecurityException e)
+            catch (SecurityException)
             {
                 MessageUtilities.ShowError(string.Format(Resources.MSG_RegistryKeyReadPermissionError, keyName));
             }
-            catch (UnauthorizedAccessException e)
+            catch (UnauthorizedAccessException)
             {
                 MessageUtilities.ShowError(string.Format(Resources.MSG_RegistryKeyReadPermissionError, keyName));
             }
-            catch (IOException e)
+            catch (IOException)
             {
                 MessageUtilities.ShowError(string.Format(Resources.MSG_AccessDeletedRegistryKey, keyName));
             }
