@@ -132,11 +132,11 @@ namespace GmailHandler
             // bodyIndex is the "?" or "&" that opens the body parameter.
             if (bodyIndex > 0)
             {
-                var origin1 = url.Substring(0, bodyIndex);
-                var origin2 = url[bodyIndex];
-                var origin3 = url.Substring(bodyIndex + 1);
+                var beforeBody = url.Substring(0, bodyIndex);
+                var bodySeparator = url[bodyIndex];
+                var fromBody = url.Substring(bodyIndex + 1);
 
-                url = origin1 + origin2 + origin3.Replace("&", "%26");
+                url = beforeBody + bodySeparator + fromBody.Replace("&", "%26");
             }
 
             return url;

@@ -156,7 +156,7 @@ namespace WinAccel.Utilities
 			}
 		}
 
-		internal static Boolean ExitsUserAccount(String userName)
+		internal static Boolean ExistsUserAccount(String userName)
 		{
 			// カーソル
 			if (userNameThread.IsAlive)

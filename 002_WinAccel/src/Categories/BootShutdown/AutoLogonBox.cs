@@ -193,7 +193,7 @@ namespace WinAccel.Categories.BootShutdown
 
             // An unknown account is checked only when the lookup thread setting is on, and the
             // user may still confirm Yes to accept it. Any other answer keeps the dialog open.
-            if ( Settings.Default.UseUserNameThread && ! OSUtilities.ExitsUserAccount( UserName ) ) {
+            if ( Settings.Default.UseUserNameThread && ! OSUtilities.ExistsUserAccount( UserName ) ) {
                 string message = String.Format( MSG_UnregisteredUserName, UserName );
                 e.Cancel = ! ( DialogResult.Yes == MessageUtilities.ShowWarningConfirm( message ) );
             }

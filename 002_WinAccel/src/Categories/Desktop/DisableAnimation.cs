@@ -112,10 +112,10 @@ namespace WinAccel.Categories.Desktop
                     // It works but with a by-product: In "System Properties" > "Visual Effects" tab,
                     // select settings again (including the default(optimal for display performance) one),
                     // and it can't be restored(since then 3 will be kept).
-                    byte[] EFFECT1 = (byte[])EFFECT.Clone();
+                    byte[] adjustedEffect = (byte[])EFFECT.Clone();
                     // The clone keeps the shared static EFFECT array unchanged.
-                    EFFECT1[2] = 0x01;
-                    return RegistryUtilities.EqualsValue(ROOT, KEY_NAME, VALUE_NAME, EFFECT1);
+                    adjustedEffect[2] = 0x01;
+                    return RegistryUtilities.EqualsValue(ROOT, KEY_NAME, VALUE_NAME, adjustedEffect);
                 }
                 return result;
             }
@@ -169,9 +169,9 @@ namespace WinAccel.Categories.Desktop
 
             if (HAS_VISUAL_EFFECTS)
             {
-                int? value2 = BackupUtilities.LoadValue(backup, ROOT, KEY_VISUAL_EFFECTS, VISUAL_FX_SETTING) as int?;
+                int? visualFxSetting = BackupUtilities.LoadValue(backup, ROOT, KEY_VISUAL_EFFECTS, VISUAL_FX_SETTING) as int?;
                 // With no backup, 0 lets Windows choose the visual effects again.
-                RegistryUtilities.SetValue(ROOT, KEY_VISUAL_EFFECTS, VISUAL_FX_SETTING, value2 == null ? 0 : value2);
+                RegistryUtilities.SetValue(ROOT, KEY_VISUAL_EFFECTS, VISUAL_FX_SETTING, visualFxSetting == null ? 0 : visualFxSetting);
             }
 
             return true;
