@@ -49,16 +49,39 @@ namespace Tests
         }
 
         /// <summary>
-        /// Key map tweaks: two back up nothing, and the third restores the registry value, not
-        /// the key map list that its Effect reads.
+        /// Key map tweaks that back up nothing.
         /// </summary>
-        static readonly string[] NotRestoredToEffect = { "CapsLockToCtrl", "SwapEscForHankakuZenkaku", "SwapCapsLockForCtrl" };
+        static readonly string[] NotRestoredToEffect = { "CapsLockToCtrl", "SwapEscForHankakuZenkaku" };
 
         [Fact]
         public void EachTweakAppliesAndIsRestoredFromItsBackup()
         {
             string file = Path.Combine(Path.GetTempPath(), "backup_test.xml");
             var failures = new List<string>();
+
+            // Caps Lock to Ctrl through Accelerate and Restore: the Misc items backed up and
+            // configured one by one in the order of Misc.xml, as ConfigureSettings takes them.
+            Item[] misc = ItemUtilities.Load().Single(c => c.Label == "その他").Items.Where(i => i.Enabled).ToArray();
+            Item capsLock = misc.Single(i => OperationOf(i) is WinAccel.Categories.Misc.CapsLockToCtrl);
+            File.Delete(file);
+            var accelerated = new Backup(file);
+            capsLock.Checked = true;
+            foreach (Item item in misc)
+            {
+                item.Backup(accelerated);
+                if (item.CheckStatusChanged)
+                {
+                    item.Configure();
+                }
+            }
+            accelerated.Save();
+            var restored = new Backup(file, true);
+            foreach (Item item in misc)
+            {
+                item.Restore(restored);
+            }
+            Assert.Null(Registry.LocalMachine.OpenSubKey(@"SYSTEM\CurrentControlSet\Control\Keyboard Layout").GetValue("Scancode Map"));
+            Assert.False(capsLock.Checked);
 
             foreach (Item item in ItemUtilities.Load().SelectMany(c => c.Items).Where(i => i.Enabled))
             {

@@ -17,6 +17,14 @@ namespace WinAccel.Utilities {
 		static readonly List<byte[]> keyMapList = new List<byte[]>();
 
 		static KeyMapUtilities() {
+			ReadKeyMaps();
+		}
+
+		/// <summary>
+		/// Reads the list again from the Scancode Map value, as it stands after a restore writes it.
+		/// </summary>
+		internal static void ReadKeyMaps() {
+			keyMapList.Clear();
 			var scancode_map = RegistryUtilities.GetValue(ROOT, KEY_NAME, VALUE_NAME) as byte[];
 
 			if (scancode_map != null) {

@@ -49,6 +49,7 @@ namespace WinAccel.Categories.Misc {
 		public bool Load(Backup backup) {
 			var scancode_map = BackupUtilities.LoadValue(backup, ROOT, KEY_NAME, VALUE_NAME) as byte[];
 			RegistryUtilities.SetValue(ROOT, KEY_NAME, VALUE_NAME, scancode_map);
+			KeyMapUtilities.ReadKeyMaps();
 			return true;
 		}
 	}
